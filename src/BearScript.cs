@@ -23,6 +23,7 @@ public class BearScript : MonoBehaviour {
     private bool textWaiting2;
 
     private bool gameOver;
+    private int waveNo;
 
     // Use this for initialization
     void Start()
@@ -110,6 +111,8 @@ public class BearScript : MonoBehaviour {
     public void Sequence()
     {
         sequenceStarted = true;
+        // Read before Game.NewWave raises its waveNo, so the verdict is on the wave just survived.
+        waveNo = game.waveNo;
         player.GetComponent<Rigidbody>().velocity = Vector3.zero;
         player.enabled = false;
         ThingYell();
@@ -141,9 +144,9 @@ public class BearScript : MonoBehaviour {
                     }
                     else
                     {
-                        // Compares against the last index of waveTimes. With six entries, only
-                        // waveNo 5 reaches GameWinYell.
-                        if(game.waveNo < (game.waveTimes.Length - 1))
+                        // Compares the wave just survived against the last index of waveTimes.
+                        // With six entries, only surviving waveNo 5 reaches GameWinYell.
+                        if(waveNo < (game.waveTimes.Length - 1))
                         {
                             RoundWinYell();
                         }

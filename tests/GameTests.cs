@@ -36,7 +36,7 @@ public class GameTests
 
     private static void PlayUntilBear(Scene scene)
     {
-        for (int i = 0; i < 3000 && !scene.bear.bearCanvas.enabled; i++)
+        for (int i = 0; i < 5000 && !scene.bear.bearCanvas.enabled; i++)
         {
             World.Step(1f / 60f);
         }
@@ -163,5 +163,26 @@ public class GameTests
         Assert.DoesNotContain(scene.items, i => i.isTied);
         scene.Play(0.5f);
         Assert.Equal("2", scene.game.timerTxt.text);
+    }
+
+    [Fact]
+    public void AllSixWavesArePlayedAndOnlyTheLastEndsInTheWin()
+    {
+        Scene scene = StartGame();
+        for (int wave = 0; wave < 6; wave++)
+        {
+            float started = Time.time;
+            foreach (Item item in scene.items)
+            {
+                Tie(scene, item);
+            }
+            PlayUntilBear(scene);
+            Assert.InRange(Time.time - started, scene.game.waveTimes[wave] + 6f, scene.game.waveTimes[wave] + 6.2f);
+            scene.Use();
+            Assert.Equal(wave < 5 ? "Ok fine. But you better not mess up tomorrow!" : "... That was fine... I guess.", scene.bear.bearText.text);
+            Assert.False(scene.game.LosePage.activeSelf);
+            scene.Use();
+        }
+        Assert.True(scene.game.LosePage.activeSelf);
     }
 }
