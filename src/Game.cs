@@ -49,7 +49,6 @@ public class Game : MonoBehaviour {
         playerPos = player.transform.position;
         playerRot = player.transform.rotation.eulerAngles;
         Restart();
-        BearWants();
 
     }
 
@@ -141,6 +140,8 @@ public class Game : MonoBehaviour {
         {
             unclearedItems.Add(items[i]);
             items[i].gameObject.SetActive(true);
+            items[i].SetIsTied(false);
+            items[i].SetIsCleared(false);
         }
 
         isWaiting = false;
@@ -159,6 +160,8 @@ public class Game : MonoBehaviour {
         waveDone = false;
 
         warning.enabled = false;
+
+        BearWants();
     }
 
     private void BearComes()

@@ -185,4 +185,31 @@ public class GameTests
         }
         Assert.True(scene.game.LosePage.activeSelf);
     }
+
+    [Fact]
+    public void RestartAfterALostGameStartsLikeAFirstGame()
+    {
+        Scene scene = StartGame(1f, 1f, 1f);
+        Item asked = Asked(scene);
+        foreach (Item item in scene.items.Where(i => i != asked))
+        {
+            Tie(scene, item);
+        }
+        scene.player.position = new Vector3(2f, 0f, 2f);
+        PlayUntilBear(scene);
+        scene.Use();
+        World.Step(1f / 60f);
+        Assert.True(scene.game.LosePage.activeSelf);
+        scene.game.Restart();
+        World.Step(1f / 60f);
+        Assert.True(scene.game.TitleScreen.activeSelf);
+        Assert.All(scene.items, i => Assert.True(i.gameObject.activeSelf && !i.isTied && !i.isCleared));
+        Assert.Contains(scene.items, i => i.itemName == scene.bear.GetThingName());
+        Assert.Equal(0f, Distance(scene.player.position, Vector3.zero));
+        Assert.Equal(1f, scene.game.song.pitch);
+        scene.game.StartGame();
+        PlayUntilBear(scene);
+        scene.Use();
+        Assert.Equal("YOU DIDN'T TIE IT DOWN! YOU'RE FIRED!!!", scene.bear.bearText.text);
+    }
 }
