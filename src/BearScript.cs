@@ -53,7 +53,7 @@ public class BearScript : MonoBehaviour {
 
     public void PlayBearNoise()
     {
-
+        bearSource.Play();
     }
 
     public void SetWaveOver(bool newBool)
@@ -81,6 +81,7 @@ public class BearScript : MonoBehaviour {
         bearCanvas.enabled = true;
         // thingName is set by Game.BearWants before the wave ends.
         bearText.text = "Oi! Did you remember to tie down the " + thingName + "!?";
+        PlayBearNoise();
 
         textWaiting = true;
     }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -211,5 +212,27 @@ public class GameTests
         PlayUntilBear(scene);
         scene.Use();
         Assert.Equal("YOU DIDN'T TIE IT DOWN! YOU'RE FIRED!!!", scene.bear.bearText.text);
+    }
+
+    [Fact]
+    public void BearMakesItsNoiseOnceWhenItAsks()
+    {
+        Scene scene = StartGame(1f, 1f, 1f);
+        TextWriter console = Console.Out;
+        StringWriter screen = new StringWriter();
+        Console.SetOut(screen);
+        try
+        {
+            scene.Play(6.9f);
+            Assert.False(scene.bear.bearCanvas.enabled);
+            Assert.Equal("", screen.ToString());
+            PlayUntilBear(scene);
+            scene.Play(1f);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Equal("sound: Bear" + Environment.NewLine, screen.ToString());
     }
 }

@@ -21,6 +21,14 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float pitch = 1f;
+
+        /// <summary>
+        /// With no speaker here, the sound is a line on the screen.
+        /// </summary>
+        public void Play()
+        {
+            Console.WriteLine("sound: " + gameObject.name);
+        }
     }
 
     public class ParticleSystem : Component
