@@ -25,7 +25,7 @@ namespace UnityEngine
             Time.time = 0f;
         }
 
-        internal static IEnumerable<T> Live<T>()
+        internal static List<T> Live<T>()
         {
             return objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().ToList();
         }
@@ -92,7 +92,7 @@ namespace UnityEngine
             {
                 body.transform.position = body.transform.position + body.velocity * deltaTime;
             }
-            List<Collider> colliders = Live<Collider>().ToList();
+            List<Collider> colliders = Live<Collider>();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             {
