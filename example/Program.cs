@@ -11,7 +11,7 @@ public static class Program
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Scene scene = Scene.Load();
         World.Step(1f / 60f);
-        Console.WriteLine(string.Join("\n", scene.Screen()));
+        Console.WriteLine(scene.Screen());
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -43,7 +43,7 @@ public static class Program
                     continue;
             }
             Console.WriteLine();
-            Console.WriteLine(string.Join("\n", scene.Screen()));
+            Console.WriteLine(scene.Screen());
         }
     }
 

@@ -86,7 +86,7 @@ public class Scene
         World.Step(1f / 60f);
     }
 
-    public List<string> Screen()
+    public string Screen()
     {
         List<string> lines = new List<string>();
         if (game.TitleScreen.activeSelf)
@@ -108,6 +108,6 @@ public class Scene
             string state = !items[i].gameObject.activeSelf ? "washed away" : items[i].isTied ? "tied" : "loose";
             lines.Add(items[i].itemName + " at " + items[i].transform.position + ": " + state + ", label facing " + labels[i].forward);
         }
-        return lines;
+        return string.Join("\n", lines);
     }
 }
