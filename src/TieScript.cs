@@ -52,7 +52,7 @@ public class TieScript : MonoBehaviour {
             // canTie is true only while an item has been entered and not yet left.
             if (canTie == true)
             {
-                if ((thing.GetComponent<Item>() != null) && (thing.GetComponent<Item>() != null))
+                if (thing.GetComponent<Item>() != null)
                 {
                     TieObject(thing.gameObject.GetComponent<Item>());
                 }
